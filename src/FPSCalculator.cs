@@ -50,8 +50,8 @@ public class FPSCalculator : MonoBehaviour
     {
         while (true)
         {
-            // The first pass runs before any Update with frames at 0, so the first interval shows
-            // NaN (0/0).
+            yield return new WaitForSeconds(frequency);
+
             float fps = accum / frames;
             // Decimals are clamped to 0–10 for the format string. For example "f1" gives "58.3".
             sFPS = fps.ToString("f" + Mathf.Clamp(nbDecimal, 0, 10));
@@ -61,8 +61,6 @@ public class FPSCalculator : MonoBehaviour
 
             accum = 0.0F;
             frames = 0;
-
-            yield return new WaitForSeconds(frequency);
         }
     }
 

@@ -27,6 +27,13 @@ public class PurchaseHelper
             DebugLog("You must define your purchasable inventory within the inventory editor!");
             return;
         }
+
+        Unibiller.onBillerReady += HandleonBillerReady;
+        Unibiller.onPurchaseCompleteEvent += HandleonPurchaseCompleteEvent;
+        Unibiller.onPurchaseFailed += HandleonPurchaseFailed;
+        Unibiller.onPurchaseCancelled += HandleonPurchaseCancelled;
+        Unibiller.onTransactionsRestored += HandleonTransactionsRestored;
+        Unibiller.Initialise(null);
     }
 
 

@@ -36,10 +36,13 @@ namespace EscapeEngine
         { 
             get 
             {
-                return true;
+                return this.gameInformation.IsAdEnable;
             }
             
-            set {} 
+            set
+            {
+                this.gameInformation.IsAdEnable = value;
+            }
         }
         
         public bool NeedRate
@@ -190,6 +193,8 @@ namespace EscapeEngine
             {
                 return;
             }
+
+            this.LevelHelper.LoadLevelData();
         }
         
         

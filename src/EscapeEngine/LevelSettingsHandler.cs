@@ -187,6 +187,8 @@ namespace EscapeEngine
             {
                 Debug.Log("path = " + path + " do not exist!");
             }
+
+            LoadInventoryObjectsData();
         }
 
         /// <summary>

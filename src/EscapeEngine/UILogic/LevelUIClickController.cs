@@ -34,6 +34,7 @@ namespace EscapeEngine.UILogic
 				// The loading prefab is instantiated before the scene load starts.
 				GameObject load = GameObject.Instantiate (Resources.Load (GameConstants.LoadingPrefabName, typeof(GameObject))) as GameObject;
 
+				MonoSingleton<GameManager>.Instance.SwitchToGameTransitionState(GameTransitionState.fromStartMenu);
 				Application.LoadLevel(MonoSingleton<PackConfigManager>.Instance.GetActualLevel().LevelSceneName);
 			}
 		}

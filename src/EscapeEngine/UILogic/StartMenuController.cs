@@ -39,7 +39,7 @@ namespace EscapeEngine.UILogic
 			// pack; if none is open the index stays -1.
 			for (int i = MonoSingleton<PackConfigManager>.Instance.GetPacksCount() - 1; i >= 0; i--)
 			{
-				PackData currentPack = MonoSingleton<PackConfigManager>.Instance.GetPackByIndex(i);
+				GamePack currentPack = MonoSingleton<PackConfigManager>.Instance.GetPackByIndex(i);
 				if (currentPack.IsPackOpen)
 				{
 					MonoSingleton<PackConfigManager>.Instance.ActualPackIndex = i;

@@ -1,0 +1,51 @@
+namespace EscapeEngine
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// An object of the level whose state (active, local position) is saved to
+    /// SavedData/GameplayObjects/ID.xml. The state it has when the level starts is its saved state.
+    /// </summary>
+    public class GameplayObject : MonoBehaviour
+    {
+        [SerializeField]
+        public ObjectID ID = new ObjectID();
+
+        private GameplayObjectSerialization savedState;
+
+        private void Awake()
+        {
+            savedState = GetState();
+        }
+
+        public void Save()
+        {
+            GetState().WriteFile(XmlFile.SavedDataPath("GameplayObjects", ID.ID));
+        }
+
+        /// <summary>
+        /// Writes the state the object had when the level started.
+        /// </summary>
+        public void SaveSavedState()
+        {
+            (savedState ?? GetState()).WriteFile(XmlFile.SavedDataPath("GameplayObjects", ID.ID));
+        }
+
+        public void Restore(GameplayObjectSerialization serialization)
+        {
+            gameObject.SetActive(serialization.IsActive);
+            transform.localPosition = new Vector3(serialization.X, serialization.Y, serialization.Z);
+        }
+
+        private GameplayObjectSerialization GetState()
+        {
+            GameplayObjectSerialization state = new GameplayObjectSerialization();
+            state.ID = ID.ID;
+            state.IsActive = gameObject.activeSelf;
+            state.X = transform.localPosition.x;
+            state.Y = transform.localPosition.y;
+            state.Z = transform.localPosition.z;
+            return state;
+        }
+    }
+}

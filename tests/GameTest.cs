@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Reflection;
+using EscapeEngine;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty scene, a fresh data folder and a network that is up.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Engine.Clear();
+        Engine.SceneBuilder = null;
+        Unibiller.Reset();
+        MoPub.bannerShowing = false;
+        Application.persistentDataPath = DataPath;
+        Application.platform = RuntimePlatform.Android;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Application.openedURLs.Clear();
+        Application.quitRequested = false;
+        EscapeEngine.UILogic.UIGamePlayPanelControllerWithRate.WasRate = false;
+        typeof(BlackoutController).GetField("_blackoutCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+    }
+
+    public void Dispose()
+    {
+        Engine.Clear();
+        if (Directory.Exists(DataPath))
+            Directory.Delete(DataPath, true);
+    }
+
+    /// <summary>Brings the game up as the first scene does, and runs a frame (billing answers).</summary>
+    protected static GameManager StartGame()
+    {
+        GameManager manager = MonoSingleton<GameManager>.Instance;
+        Engine.RunFrame();
+        return manager;
+    }
+
+    protected static PackConfigManager Packs
+    {
+        get { return MonoSingleton<PackConfigManager>.Instance; }
+    }
+}
