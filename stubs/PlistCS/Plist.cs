@@ -52,10 +52,10 @@ namespace PlistCS
             List<object> list = value as List<object>;
             if (list != null)
             {
-                NSArray result = new NSArray(list.Count);
+                NSObject[] items = new NSObject[list.Count];
                 for (int i = 0; i < list.Count; i++)
-                    result[i] = ToPlist(list[i]);
-                return result;
+                    items[i] = ToPlist(list[i]);
+                return new NSArray(items);
             }
             return NSObject.Wrap(value);
         }
