@@ -52,9 +52,9 @@ namespace PlistCS
             List<object> list = value as List<object>;
             if (list != null)
             {
-                NSArray result = new NSArray(list.Count);
-                for (int i = 0; i < list.Count; i++)
-                    result[i] = ToPlist(list[i]);
+                NSArray result = new NSArray();
+                foreach (object item in list)
+                    result.Add(ToPlist(item));
                 return result;
             }
             return NSObject.Wrap(value);
