@@ -20,11 +20,13 @@ namespace EscapeEngine.UILogic
 		
 		/// <summary>
 		/// On the first enable this runs before Start, so CheckButtons in Start sees the index Init
-		/// just set.
+		/// just set. A panel shown again (back from a video) gets no Start, so the arrows are
+		/// checked here too.
 		/// </summary>
 		void OnEnable()
 		{
             walkUIController.Init();
+			CheckButtons();
 		}
 
 		private void CheckButtons()
