@@ -4,7 +4,7 @@ namespace EscapeEngine
     
     /// <summary>
     /// Raises its event on NGUI's OnClick. Activate and Deactivate toggle the collider, which is
-    /// only fetched in Start.
+    /// fetched in Awake.
     /// </summary>
     public class MentorContinueButton : MonoBehaviour
     {
@@ -13,7 +13,7 @@ namespace EscapeEngine
             
         private Collider _collider;
         
-        void Start () 
+        void Awake () 
         {
             _collider = gameObject.GetComponent<Collider>();
         }

@@ -23,9 +23,8 @@ namespace EscapeEngine
         private int _currentTextPathIndex = 0;
 
         /// <summary>
-        /// Found by tag on first use and then cached. FindGameObjectWithTag only sees active
-        /// objects, so the panel must be active for the first lookup. After that, calls still work
-        /// while it is hidden.
+        /// Cached when the panel starts, else found by tag on first use (FindGameObjectWithTag
+        /// only sees active objects). After that, calls still work while it is hidden.
         /// </summary>
         private static MentorController mentorController
         {
@@ -63,6 +62,7 @@ namespace EscapeEngine
 
         void Start () 
         {
+            _mentorController = this;
             // Seeds the flag from the real active state so the Show and Hide guards agree with it.
             _isMentorActive = this.gameObject.activeSelf;
             // Paired with the unsubscribes in OnDestroy.
@@ -106,7 +106,6 @@ namespace EscapeEngine
             }
             else
             {
-                _isMentorActive = true;
                 ShowMentor();
                 ShowInstructionText(instructionText);
             }
