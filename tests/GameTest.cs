@@ -26,7 +26,15 @@ public abstract class GameTest : IDisposable
         Application.openedURLs.Clear();
         Application.quitRequested = false;
         EscapeEngine.UILogic.UIGamePlayPanelControllerWithRate.WasRate = false;
+        Screen.width = 1024;
+        Screen.height = 768;
         typeof(BlackoutController).GetField("_blackoutCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+        // Handlers of an earlier test's objects (a cleared scene sends no OnDestroy) must not hear this test's ads.
+        foreach (FieldInfo handler in typeof(MoPubController).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+        {
+            if (typeof(Delegate).IsAssignableFrom(handler.FieldType))
+                handler.SetValue(null, null);
+        }
     }
 
     public void Dispose()
