@@ -54,7 +54,7 @@ namespace PlistCS
             {
                 NSArray result = new NSArray(list.Count);
                 for (int i = 0; i < list.Count; i++)
-                    result[i] = ToPlist(list[i]);
+                    result.Add(ToPlist(list[i]));
                 return result;
             }
             return NSObject.Wrap(value);
