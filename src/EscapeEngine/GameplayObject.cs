@@ -4,7 +4,8 @@ namespace EscapeEngine
 
     /// <summary>
     /// An object of the level whose state (active, local position) is saved to
-    /// SavedData/GameplayObjects/ID.xml. The state it has when the level starts is its saved state.
+    /// SavedData/GameplayObjects/ID.xml. The state it has when the level starts is its saved state,
+    /// recorded by LevelHelper (hidden objects get no Awake).
     /// </summary>
     public class GameplayObject : MonoBehaviour
     {
@@ -13,7 +14,10 @@ namespace EscapeEngine
 
         private GameplayObjectSerialization savedState;
 
-        private void Awake()
+        /// <summary>
+        /// Records the current state as the saved state.
+        /// </summary>
+        public void RecordSavedState()
         {
             savedState = GetState();
         }

@@ -1,5 +1,6 @@
 namespace EscapeEngine
 {
+    using System.IO;
     using UnityEngine;
 
     /// <summary>
@@ -8,6 +9,8 @@ namespace EscapeEngine
     /// </summary>
     public class LevelHelper
     {
+        private static readonly string[] LevelDataFolders = { "Minigames", "GameplayObjects", "Inventory", "InventoryObjects" };
+
         public LevelHelper()
         {
             LevelSettingsHandler = new LevelSettingsHandler();
@@ -30,6 +33,13 @@ namespace EscapeEngine
             LevelSettingsHandler.SaveProfileData();
             if (IsActualLevelLoaded())
             {
+                // Each save starts from empty folders, so an object gone since the last save has
+                // no file and is destroyed on restore.
+                foreach (string folder in LevelDataFolders)
+                {
+                    LevelSettingsHandler.RemoveFilesOfContainingFolder(folder);
+                    Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "SavedData/" + folder));
+                }
                 LevelSettingsHandler.SaveMinigameData();
                 LevelSettingsHandler.SaveGameplayObjectsData();
                 LevelSettingsHandler.SaveInventoryData();
@@ -37,8 +47,8 @@ namespace EscapeEngine
         }
 
         /// <summary>
-        /// Restores the saved objects into the actual level when they were saved for it; entering
-        /// another level clears them.
+        /// Records the level's starting state, then restores the saved objects into the actual
+        /// level when they were saved for it; entering another level clears them.
         /// </summary>
         public void LoadLevelData()
         {
@@ -47,7 +57,12 @@ namespace EscapeEngine
                 return;
             }
 
-            if (LevelSettingsHandler.CanHandleLevelDataForLevel(MonoSingleton<PackConfigManager>.Instance.ActualLevelIndex))
+            foreach (GameplayObject gameplayObject in (GameplayObject[])Object.FindObjectsOfTypeAll(typeof(GameplayObject)))
+            {
+                gameplayObject.RecordSavedState();
+            }
+
+            if (LevelSettingsHandler.CanHandleLevelDataForLevel(MonoSingleton<PackConfigManager>.Instance.GetActualFullLevelIndex()))
             {
                 LevelSettingsHandler.LoadMinigamesData();
                 LevelSettingsHandler.LoadGameplayObjectData();
@@ -55,10 +70,10 @@ namespace EscapeEngine
             }
             else
             {
-                LevelSettingsHandler.RemoveFilesOfContainingFolder("Minigames");
-                LevelSettingsHandler.RemoveFilesOfContainingFolder("GameplayObjects");
-                LevelSettingsHandler.RemoveFilesOfContainingFolder("Inventory");
-                LevelSettingsHandler.RemoveFilesOfContainingFolder("InventoryObjects");
+                foreach (string folder in LevelDataFolders)
+                {
+                    LevelSettingsHandler.RemoveFilesOfContainingFolder(folder);
+                }
             }
         }
 

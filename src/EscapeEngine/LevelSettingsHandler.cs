@@ -241,7 +241,7 @@ namespace EscapeEngine
             ProfileInfoSerialization profileInfo = new ProfileInfoSerialization();
             // Stores the currently played level, not the one last loaded, and keeps
             // profileLevelIndex in step with it.
-            profileLevelIndex = MonoSingleton<PackConfigManager>.Instance.ActualLevelIndex;
+            profileLevelIndex = MonoSingleton<PackConfigManager>.Instance.GetActualFullLevelIndex();
             profileInfo.savedLevelIndex = profileLevelIndex;
             profileInfo.MuteMusic = MonoSingleton<GameManager>.Instance.AudioManager.MuteMusic;
             profileInfo.MuteSFX = MonoSingleton<GameManager>.Instance.AudioManager.MuteSFX;

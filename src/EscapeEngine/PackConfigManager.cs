@@ -102,6 +102,14 @@ namespace EscapeEngine
             return packIndex;
         }
 
+        /// <summary>
+        /// The full index of the actual level; -1 when no level is selected.
+        /// </summary>
+        public int GetActualFullLevelIndex()
+        {
+            return ActualLevelIndex < 0 ? -1 : GetFullIndex(ActualPackIndex, ActualLevelIndex);
+        }
+
         public GameLevel GetActualLevel()
         {
             return packs[ActualPackIndex].GetLevelByIndex(ActualLevelIndex);
@@ -135,7 +143,7 @@ namespace EscapeEngine
         }
 
         /// <summary>
-        /// The level index saved in the profile.
+        /// The full index of the level saved in the profile.
         /// </summary>
         public int GetLastOpenedLevelIndex()
         {
