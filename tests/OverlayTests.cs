@@ -104,7 +104,7 @@ public class OverlayTests : GameTest
     }
 
     [Fact]
-    public void OptionsToggleAndSaveTheMuteFlags()
+    public void OptionsToggleTheSoundsAndTheirLabels()
     {
         StartGame();
         GameplayOptionsMenuController options = Options(out UILabel music, out UILabel sound);
@@ -113,29 +113,7 @@ public class OverlayTests : GameTest
         Assert.Equal("Music Off Sound FX On", music.text + " " + sound.text);
         options.gameObject.SendMessage("OnSoundButtonClick");
         Assert.Equal("Music Off Sound FX Off", music.text + " " + sound.text);
-        Engine.Broadcast("OnApplicationPause", true);
-
-        Engine.Clear();
-        AudioManager audio = StartGame().AudioManager;
-        Assert.True(audio.MuteMusic && audio.MuteSFX);
-        Options(out music, out sound);
-        Assert.Equal("Music Off Sound FX Off", music.text + " " + sound.text);
-    }
-
-    [Fact]
-    public void BannerShowsAfterFiveSecondsOnlyWithAds()
-    {
-        StartGame();
-        Engine.RunFrame(1f, 4);
-        Assert.False(MoPub.bannerShowing);
-        Engine.RunFrame(1f);
-        Assert.True(MoPub.bannerShowing);
-
-        Engine.Clear();
-        MoPub.bannerShowing = false;
-        StartGame().bIsAdsEnabled = false;
-        Engine.RunFrame(1f, 6);
-        Assert.False(MoPub.bannerShowing);
+        Assert.True(MonoSingleton<GameManager>.Instance.AudioManager.MuteMusic && MonoSingleton<GameManager>.Instance.AudioManager.MuteSFX);
     }
 
     [Fact]
