@@ -6,8 +6,9 @@ namespace EscapeEngine
     using UnityEngine;
 
     /// <summary>
-    /// Holds the packs and their levels, read from the pack plist under persistentDataPath (copied
-    /// from Resources/Configs on first run) and written back through GamePack.GetSavePackInformation.
+    /// Holds the packs and their levels, read (LevelHelper.LoadUserData) from the pack plist under
+    /// persistentDataPath, copied from Resources/Configs on first run, and written back through
+    /// GamePack.GetSavePackInformation.
     /// A full index counts the levels of all packs in order.
     /// </summary>
     public class PackConfigManager : MonoSingleton<PackConfigManager>
@@ -25,7 +26,6 @@ namespace EscapeEngine
         protected override void Init()
         {
             DontDestroyOnLoad(this.gameObject);
-            LoadPacks();
         }
 
         public void LoadPacks()
