@@ -21,7 +21,7 @@ public class PurchaseHelper
 
         _purchaseProvider = new PurchaseProvider();
         _billingServiceAvailable = false;
-        // A missing inventory resource is only logged, and construction still completes.
+        // Without the inventory resource it is only logged, and billing is neither subscribed to nor started.
         if (Resources.Load("unibillInventory.json") == null)
         {
             DebugLog("You must define your purchasable inventory within the inventory editor!");

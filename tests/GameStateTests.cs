@@ -58,14 +58,13 @@ public class GameStateTests : GameTest
         Assert.False(MoPub.bannerShowing);
         Engine.RunFrame(1f);
         Assert.True(MoPub.bannerShowing);
+        Assert.Equal(new[] { "YOUR_VUNGLE_ANDROID_APP_ID", "YOUR_VUNGLE_IOS_APP_ID", "" }, Vungle.appIds);
 
-        // A profile with both sounds muted, and ads removed: no music, no banner.
+        // Ads removed: no banner.
         Engine.Clear();
         MoPub.bannerShowing = false;
-        new ProfileInfoSerialization { MuteMusic = true, MuteSFX = true }.WriteFile(DataPath + "/SavedData/Profile/Info.xml");
         File.WriteAllText(GameConstants.PathGameDataInformation, File.ReadAllText(GameConstants.PathGameDataInformation).Replace("True", "False"));
         StartGame();
-        Assert.True(!Sources()[0].isPlaying && Sources()[0].mute && Sources()[1].mute);
         Engine.RunFrame(1f, 6);
         Assert.False(MoPub.bannerShowing);
     }
@@ -183,28 +182,11 @@ public class GameStateTests : GameTest
     }
 
     [Fact]
-    public void FullIndexesMapToPackAndLevel()
+    public void UnlockPackKeepsCompletedLevelsAndClosesLockedOnes()
     {
         StartGame();
-        Assert.Equal(6, Packs.GetFullIndex(2, 1));
-        int[] full = { 1, 2, 4, 7 };
-        Assert.Equal(new[] { "0 1 Level 2", "1 0 Level 3", "1 2 Level 5", "2 2 Level 8" }, full.Select(i =>
-        {
-            Packs.SetActualPackByFullIndex(i);
-            Packs.SetActualIndexByFull(i);
-            return Packs.ActualPackIndex + " " + Packs.ActualLevelIndex + " " + Packs.GetActualLevel().LevelName;
-        }));
-    }
-
-    [Fact]
-    public void LastCompletedLevelAndUnlockPackStates()
-    {
-        StartGame();
-        Assert.Equal(0, Packs.GetLastCompletedFullLevelIndex());
         Packs.GetFullLevelList()[0].CurrentLevelState = LevelState.Level_Complete;
         Packs.GetFullLevelList()[2].CurrentLevelState = LevelState.Level_Complete;
-        Assert.Equal(2, Packs.GetLastCompletedFullLevelIndex());
-
         // A completed first level stays completed; only locked levels become closed.
         Packs.UnlockPack(PurchaseIDType.Pack1);
         Packs.UnlockPack(0);

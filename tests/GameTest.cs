@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         Engine.SceneBuilder = null;
         Unibiller.Reset();
         MoPub.bannerShowing = false;
+        Vungle.appIds = null;
         Application.persistentDataPath = DataPath;
         Application.platform = RuntimePlatform.Android;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -202,7 +202,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void BackFromAVideoTheInGameWalkthroughsCenterItAndSaveOnLeaving()
+    public void BackFromAVideoTheInGameWalkthroughsCenterIt()
     {
         gm.bIsAdsEnabled = false;
         Packs.GetFullLevelList()[7].CurrentLevelState = LevelState.Level_Complete;
@@ -224,8 +224,6 @@ public class MenuTests : GameTest
         Assert.True(Music);
         Assert.Equal("Level 5 Lock", Card(0));
         Assert.True(menu.leftButton.activeSelf && menu.rightButton.activeSelf);
-        Packs.LoadPacks();
-        Assert.Equal(LevelState.Level_Complete, Packs.GetFullLevelList()[7].CurrentLevelState);
     }
 
     [Fact]

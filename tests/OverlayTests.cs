@@ -181,6 +181,9 @@ public class OverlayTests : GameTest
         Screen.width = 640;
         Screen.height = 1136;
         UIRoot tall = Make<UIController>(p => p.gameObject.AddComponent<UIRoot>()).GetComponent<UIRoot>();
+        Screen.width = 1136;
+        Screen.height = 640;
+        Assert.Equal(640, Make<UIProportionController>(p => p.gameObject.AddComponent<UIRoot>()).GetComponent<UIRoot>().manualHeight);
         Screen.width = 1024;
         Screen.height = 768;
         Assert.Equal(1136, tall.manualHeight);

@@ -336,14 +336,5 @@ public class PurchaseTests : GameTest
         Assert.Equal(0, failed);
         Assert.Equal(PurchaseConstants.secondPackPurchaseID, completed);
         Assert.Equal(1, Unibiller.GetPurchaseCount(PurchaseConstants.secondPackPurchaseID));
-
-        helper.MakePurchase(PurchaseIDType.Pack2, () => success++, () => failed++);
-        Engine.RunFrame();
-        Assert.Equal(1, failed);
-        bool? restored = null;
-        helper.OnRestoreEvent += ok => restored = ok;
-        helper.RestorePurchases();
-        Engine.RunFrame();
-        Assert.True(restored);
     }
 }

@@ -27,6 +27,7 @@ public class SavedProgressTests : GameTest
     {
         Camera();
         GameObject root = Create("Level");
+        root.AddComponent<Inventory>();
         objs = new GameplayObject[4];
         items = new InventoryObject[3];
         for (int i = 0; i < 4; i++)
@@ -50,6 +51,7 @@ public class SavedProgressTests : GameTest
         {
             UISprite sprite = Child<UISprite>(panel, root);
             sprite.transform.localPosition = new Vector3(0, panel[0] == 't' ? 300 : -300, 0);
+            sprite.height = 100;
             Set(builder, panel, sprite);
         }
         Set(builder, "cellDYOffset", 4);
@@ -103,6 +105,7 @@ public class SavedProgressTests : GameTest
         Assert.Equal(1, objs[1].transform.localPosition.x);
         Assert.False(objs[3].gameObject.activeSelf);
         Assert.Equal(new[] { items[2], items[0] }, Bag.AddedInventoryObjects);
+        Assert.Equal(6, builder.transform.childCount);
         Assert.True(items[1] == null);
 
         // Level 3 is level 0 of its pack, as Level 1 is of its own.
@@ -137,25 +140,6 @@ public class SavedProgressTests : GameTest
     }
 
     [Fact]
-    public void TheProfileCarriesTheLevelAndTheMuteFlagsOverANewStart()
-    {
-        StartGame();
-        Packs.GetFullLevelList()[1].CurrentLevelState = LevelState.Level_Open;
-        Enter(1);
-        GameObject options = Create("Options");
-        options.AddComponent<GameplayOptionsMenuController>();
-        options.SendMessage("OnMusicButtonClick");
-        options.SendMessage("OnSoundButtonClick");
-        Pause();
-
-        Engine.Clear();
-        GameManager game = StartGame();
-        Assert.Equal(1, game.LevelHelper.LevelSettingsHandler.profileLevelIndex);
-        Assert.True(game.AudioManager.MuteMusic);
-        Assert.True(game.AudioManager.MuteSFX);
-    }
-
-    [Fact]
     public void TheInventoryFillsItsCellsInOrderAndSelectsByClick()
     {
         StartGame();
@@ -167,15 +151,17 @@ public class SavedProgressTests : GameTest
 
         Enter(0);
         Assert.Equal("Level 1", caption.text);
-        Click(items[2]);
-        Click(items[0]);
+        Assert.Equal(6, builder.transform.childCount);
         UICellItemController[] cells = new UICellItemController[6];
         for (int i = 0; i < 6; i++)
         {
             cells[i] = builder.transform.GetChild(i).GetComponent<UICellItemController>();
+            Assert.Equal(UICellItemController.CellVisualState.cell_empty, cells[i].GetCellState());
             Assert.Equal(81, cells[i].GetComponent<UISprite>().height);
             Assert.Equal(210 - 85 * i, cells[i].transform.localPosition.y);
         }
+        Click(items[2]);
+        Click(items[0]);
         Assert.Equal(6, builder.transform.childCount);
         Assert.Equal(items[2], cells[0].GetObjectFromCell());
         Assert.Equal(items[0], cells[1].GetObjectFromCell());

@@ -108,6 +108,7 @@ namespace EscapeEngine
             SetCurrentPlatform();
             
             CustomPromotion.PromotionManager.Init(GameConstants.CustomPromotionDebugMode, GameConstants.CurrentPlatform);
+            new VungleController().InitVungleAd();
             _audioManager.SetBackgroundSound("loop1",!this.LevelHelper.LevelSettingsHandler.MuteMusic);
             _audioManager.MuteMusic = this.LevelHelper.LevelSettingsHandler.MuteMusic;
             _audioManager.MuteSFX = this.LevelHelper.LevelSettingsHandler.MuteSFX;

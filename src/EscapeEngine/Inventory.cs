@@ -40,6 +40,12 @@ namespace EscapeEngine
             }
         }
 
+        // Builds the cells when the level starts, so they show empty before the first pick-up.
+        private void Start()
+        {
+            cells = Cells;
+        }
+
         public void AddObject(InventoryObject inventoryObject)
         {
             foreach (UICellItemController cell in Cells)

@@ -4,19 +4,16 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-    public GameObject anchorTarget;
-
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
     {
-        anchorTarget = go;
     }
 }
 
 public class UIWidget : UIRect
 {
     public Color color = Color.white;
-    public int width = 100;
-    public int height = 100;
+    public int width;
+    public int height;
 
     public float alpha
     {
@@ -46,14 +43,13 @@ public class UIRoot : MonoBehaviour
 {
     public enum Scaling
     {
-        PixelPerfect,
         FixedSize
     }
 
     public Scaling scalingStyle;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
+    public int manualHeight;
+    public int minimumHeight;
+    public int maximumHeight;
 }
 
 public class UIAtlas : MonoBehaviour

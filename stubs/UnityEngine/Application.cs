@@ -23,7 +23,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -118,11 +117,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-
-        public static float time
-        {
-            get { return (float)Engine.now; }
-        }
     }
 
     public static class Debug
@@ -141,8 +135,6 @@ namespace UnityEngine
     /// <summary>Reads Resources/ beside the running assembly; Unity drops only the last extension.</summary>
     public static class Resources
     {
-        private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
@@ -150,12 +142,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!loaded.TryGetValue(path, out Object asset))
-            {
-                asset = Read(path);
-                if ((object)asset != null)
-                    loaded[path] = asset;
-            }
+            Object asset = Read(path);
             return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }
 

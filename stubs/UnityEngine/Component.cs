@@ -134,11 +134,6 @@ namespace UnityEngine
                 value.children.Add(this);
         }
 
-        public Transform root
-        {
-            get { return _parent == null ? this : _parent.root; }
-        }
-
         public int childCount
         {
             get { return children.Count; }
@@ -181,11 +176,6 @@ namespace UnityEngine
         {
             isPlaying = clip != null;
             Debug.Log("AudioSource plays " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip oneShot)

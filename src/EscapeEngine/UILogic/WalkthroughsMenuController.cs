@@ -19,9 +19,8 @@ namespace EscapeEngine.UILogic
 		}
 		
 		/// <summary>
-		/// On the first enable this runs before Start, so CheckButtons in Start sees the index Init
-		/// just set. A panel shown again (back from a video) gets no Start, so the arrows are
-		/// checked here too.
+		/// Sets the start index and the arrows each time the panel shows, a panel shown again (back
+		/// from a video) too.
 		/// </summary>
 		void OnEnable()
 		{
