@@ -59,7 +59,8 @@ public class VungleMenuController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unhooks the handlers so a manager outliving this component does not call back into it.
+	/// Unhooks the handlers so a manager outliving this component does not call back into it, and
+	/// clears the manager's own handler from the static ad-finished event.
 	/// </summary>
 	public void OnDestroy ()
 	{
@@ -67,6 +68,7 @@ public class VungleMenuController : MonoBehaviour
 		{
 			vungleManager.OnAdClosedEvent -= AdClosed;
 			vungleManager.OnAdUnavailableEvent -= AdIsUnavailable;
+			vungleManager.Clear ();
 		}
 	}
 }

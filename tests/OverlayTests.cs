@@ -66,8 +66,13 @@ public class OverlayTests : GameTest
         Set(mentor, "continueButton", button);
         Set(mentor, "continueLabel", label.GetComponent<MentorContinueLabel>());
         Set(mentor, "lockScreen", lockScreen);
+        Set(mentor, "ActivateMentorOnStart", true);
+        Set(mentor, "StartMentorInstruction", "Zero");
         panel.SetActive(true);
         Engine.RunFrame();
+        Assert.Equal("Zero", text.text);
+        Assert.False(collider.enabled || label.activeSelf || lockScreen.IsActive);
+        MentorController.HideGameMentor();
         Assert.False(panel.activeSelf);
 
         MentorController.ShowGameMentor("One<tc>Two<tc>Three");
