@@ -48,21 +48,17 @@ public class UIProportionController : MonoBehaviour
         // 1024x768 gives 768/1024*960 = 720.
         if (((float)Screen.width / (float)Screen.height) < 1.5f)
         {
-            UIRoot rtInner = gameObject.GetComponent<UIRoot>();
-
             float fHeightScaled = (Screen.height / (float)Screen.width) * baseWidth;
 
-            rtInner.manualHeight = (int)fHeightScaled;
+            rt.manualHeight = (int)fHeightScaled;
         }
     }
 
     void SetResolutionByWidthOnly(UIRoot rt)
     {
-        UIRoot rtInner = gameObject.GetComponent<UIRoot>();
-
         // Uses the display's current resolution, not the window size.
         float fHeightScaled = (Screen.currentResolution.height / (float)Screen.currentResolution.width) * baseWidth;
 
-        rtInner.manualHeight = (int)fHeightScaled;
+        rt.manualHeight = (int)fHeightScaled;
     }
 }

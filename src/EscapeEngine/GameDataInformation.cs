@@ -52,13 +52,11 @@ namespace EscapeEngine
 			
 			if(!File.Exists(strDataPath))
 			{
-				TextAsset textAsset = new TextAsset();
 				// The default is looked up under Resources/Configs by the file name without
 				// extension.
-				textAsset = (TextAsset)Resources.Load("Configs/" +  Path.GetFileNameWithoutExtension(strDataPath), typeof(TextAsset));
+				TextAsset textAsset = (TextAsset)Resources.Load("Configs/" +  Path.GetFileNameWithoutExtension(strDataPath), typeof(TextAsset));
 				File.WriteAllText(strDataPath, textAsset.text);
 				Resources.UnloadAsset(textAsset);
-				textAsset = null;
 			}
 			
 		}

@@ -151,8 +151,7 @@ namespace EscapeEngine
             // An index past the last page does nothing.
             if (textPartIndex < _instructions.Length)
             {
-                string currentText = _instructions[textPartIndex];
-                mentorTextLabel.text = currentText;
+                mentorTextLabel.text = _instructions[textPartIndex];
                 // Example: "Tap<tc>Drag" first shows "Tap" with the controls on, then "Drag" with
                 // them off, so the last page cannot be advanced.
                 if (textPartIndex == _instructions.Length - 1)

@@ -188,10 +188,6 @@ namespace UnityEngine
     {
         private string _text = string.Empty;
 
-        public TextAsset()
-        {
-        }
-
         public TextAsset(string text)
         {
             _text = text;

@@ -54,21 +54,21 @@ namespace EscapeEngine.UILogic
 				// localPosition returns a copy, so each case edits y on the copy and writes it
 				// back.
 				Vector3 ribbonLocalPosition = ribbon.transform.localPosition;
-				ribbonLocalPosition.y = (float)lockYRibbonPosition;
+				ribbonLocalPosition.y = lockYRibbonPosition;
 				ribbon.transform.localPosition = ribbonLocalPosition;
 				
 				Vector3 captionPosition = caption.transform.localPosition;
-				captionPosition.y = (float)lockYCaptionPosition;
+				captionPosition.y = lockYCaptionPosition;
 				caption.transform.localPosition = captionPosition;
 				break;
 			case UIPackageInState.packageIn_Purchased:
 				ribbon.spriteName = strRibbonOpen;
 				Vector3 ribbonLocal = ribbon.transform.localPosition;
-				ribbonLocal.y = (float)openYRibbonPosition;
+				ribbonLocal.y = openYRibbonPosition;
 				ribbon.transform.localPosition = ribbonLocal;
 				
 				Vector3 captionPos = caption.transform.localPosition;
-				captionPos.y = (float)openYCaptionPosition;
+				captionPos.y = openYCaptionPosition;
 				caption.transform.localPosition = captionPos;
 				break;
 			}

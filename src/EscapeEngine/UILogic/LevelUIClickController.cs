@@ -32,7 +32,7 @@ namespace EscapeEngine.UILogic
 				MonoSingleton<PackConfigManager>.Instance.SetActualIndexByFull(index);
 
 				// The loading prefab is instantiated before the scene load starts.
-				GameObject load = GameObject.Instantiate (Resources.Load (GameConstants.LoadingPrefabName, typeof(GameObject))) as GameObject;
+				GameObject.Instantiate (Resources.Load (GameConstants.LoadingPrefabName, typeof(GameObject)));
 
 				MonoSingleton<GameManager>.Instance.SwitchToGameTransitionState(GameTransitionState.fromStartMenu);
 				Application.LoadLevel(MonoSingleton<PackConfigManager>.Instance.GetActualLevel().LevelSceneName);

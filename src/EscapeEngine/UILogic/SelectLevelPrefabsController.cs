@@ -151,8 +151,7 @@ namespace EscapeEngine.UILogic
 				break;
 			}
 
-			string levelSceneName				= level.LevelSceneName;
-			levelController.SetBackgroundImage(levelSceneName, true);
+			levelController.SetBackgroundImage(level.LevelSceneName, true);
 			levelController.SetLevelCaption(level.LevelName);
 		}
 
