@@ -68,10 +68,10 @@ namespace EscapeEngine.UILogic
 				}
 			}
 
-			// Clamp so the window does not run past the list. With 10 levels and start 8, tmp is
+			// Clamp so the window does not run past the list. With 10 levels and start 8, count is
 			// 1, so start becomes 7.
-			var tmp = MonoSingleton<PackConfigManager>.Instance.GetFullLevelList().Count - 1 - startPrefabsIndex;
-			if (tmp < activePrefabsCount)
+			var count = MonoSingleton<PackConfigManager>.Instance.GetFullLevelList().Count - 1 - startPrefabsIndex;
+			if (count < activePrefabsCount)
 				startPrefabsIndex = MonoSingleton<PackConfigManager>.Instance.GetFullLevelList().Count - activePrefabsCount;
 				
 
