@@ -186,7 +186,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        private string _text = string.Empty;
+        private readonly string _text;
 
         public TextAsset(string text)
         {
